@@ -49,6 +49,7 @@ public class AudioStimuli : Stimuli
     if (audioSource.isPlaying && _requireTrigger && player)
     {
       _requireTrigger = false;
+      AnxietyEvent.Raise(Anxiety);
     }
   }
 }

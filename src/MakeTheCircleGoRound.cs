@@ -70,7 +70,6 @@ public class MakeTheCircleGoRound : MiniGame
             {
                 Debug.Log("boooooo you suck");
                 gameOver = true;
-                MiniGameOverEvent.Raise();
                 yield return null;
             }
             else
@@ -86,8 +85,6 @@ public class MakeTheCircleGoRound : MiniGame
                     else
                     {
                         Debug.Log("c'est bon t'es calmé ??");
-                        MiniGameOverEvent.Raise();
-                        
                         gameOver = true;
                         
                     }

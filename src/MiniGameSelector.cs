@@ -16,6 +16,8 @@ public class MiniGameSelector : MonoBehaviour
 
     public PlayerController player;
 
+    public GameEvent MiniGameLaunched;
+
     /// <summary>
     /// Waits until the player is outside and in control, then rolls every
     /// GamePickingFrequencyInSeconds; stops after launching one game.
@@ -37,6 +39,7 @@ public class MiniGameSelector : MonoBehaviour
                 {
                     picking = false;
                     Debug.Log("launching miniGame");
+                    MiniGameLaunched.Raise();
 
                     // Started on this object, so StopAllCoroutines here also ends the game
                     // coroutine.

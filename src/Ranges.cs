@@ -43,8 +43,7 @@ public class Range //sert à définir les zones entre 0 et 1
 
   public float MeanIntervalle()
   {
-    // Division runs first: Lower 0.2 and Upper 0.4 give 0.6 / 0.4 - 0.2 = 1.3.
-    return (Lower + Upper) / Upper - Lower;
+    return (Lower + Upper) / 2;
 
   }
 
