@@ -63,6 +63,14 @@ public abstract class GameTest
         return done();
     }
 
+    /// <summary>Starts the circle game as the selector does; returns the count of its game-over raises.</summary>
+    protected static Func<int> PlayCircleGame(MakeTheCircleGoRound game)
+    {
+        var over = Counter(game.MiniGameOverEvent);
+        Find<MiniGameSelector>().StartCoroutine(game.Play());
+        return over;
+    }
+
     protected static Func<int> Counter(GameEvent gameEvent)
     {
         int count = 0;

@@ -204,8 +204,7 @@ public class JobTests : GameTest
     public void J14_HoveringTheCircleCalmsItThenTheBannerShowsAndHides()
     {
         var game = Find<MakeTheCircleGoRound>();
-        var over = Counter(game.MiniGameOverEvent);
-        Find<MiniGameSelector>().StartCoroutine(game.Play());
+        var over = PlayCircleGame(game);
         Engine.Run(0.5f);
         var circle = game.MainCircle.transform;
         Assert.True(Vector3.Distance(circle.position, new Vector3(30, 30)) > 2);

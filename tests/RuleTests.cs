@@ -37,8 +37,7 @@ public class RuleTests : GameTest
     public void CircleGameRunsOutOfTimeWithoutHoverAndStillEnds()
     {
         var game = Find<MakeTheCircleGoRound>();
-        var over = Counter(game.MiniGameOverEvent);
-        Find<MiniGameSelector>().StartCoroutine(game.Play());
+        var over = PlayCircleGame(game);
         Engine.Run(19.5f);
         Assert.False(game.yay.activeSelf);
         Engine.Run(1);

@@ -179,8 +179,16 @@ namespace UnityEngine
                 bool inside = b.Live && circle && circle.Live
                     && Vector3.Distance(Input.mousePosition, circle.transform.position) <= circle.radius;
                 if (inside == _hovered.Contains(b)) continue;
-                if (inside && _hovered.Add(b)) (b as IPointerEnterHandler)?.OnPointerEnter(new PointerEventData());
-                else if (_hovered.Remove(b)) (b as IPointerExitHandler)?.OnPointerExit(new PointerEventData());
+                if (inside)
+                {
+                    _hovered.Add(b);
+                    (b as IPointerEnterHandler)?.OnPointerEnter(new PointerEventData());
+                }
+                else
+                {
+                    _hovered.Remove(b);
+                    (b as IPointerExitHandler)?.OnPointerExit(new PointerEventData());
+                }
             }
         }
     }
