@@ -61,7 +61,7 @@ public class MakeTheCircleGoRound : MiniGame
         bool gameOver = false;
         MainCircle.SetGameScript(this);
         _totalTimeInGame = 0f;
-        speed = InitialSpeed;
+        progress = 0f;
         while (!gameOver)
         {
             // Running out of time ends the loop; both outcomes fall through to the same ending

@@ -22,7 +22,7 @@ public class OverlayCanvasController : MonoBehaviour
         }
         else if(Instance != null)
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
 
         DontDestroyOnLoad(this);

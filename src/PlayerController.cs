@@ -47,7 +47,7 @@ public class PlayerController : MonoBehaviour
         }
         else if (Instance != null)
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
 
         DontDestroyOnLoad(this);

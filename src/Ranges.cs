@@ -52,8 +52,7 @@ public class Range //sert à définir les zones entre 0 et 1
 public class Ranges
 {
   /// <summary>
-  /// Starts unsorted so that the first read sorts the list; assigning a new list does not clear the
-  /// flag.
+  /// Starts unsorted so that the first read sorts the list; assigning a new list clears the flag.
   /// </summary>
   private bool _isSorted = false;
   public List<Range> rangeSortedList;
@@ -70,6 +69,7 @@ public class Ranges
     set
     {
       rangeSortedList = value;
+      _isSorted = false;
     }
   }
 

@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -13,6 +17,16 @@ public class JobTests : GameTest
         Engine.Step();
         Assert.Null(GameObject.Find("Play"));
         Assert.NotNull(GameObject.Find("Player"));
+        SceneManager.LoadScene("MainScene");
+        Engine.Run(0.04f);
+        var screen = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(screen);
+        Engine.Show();
+        Console.SetOut(stdout);
+        var lines = screen.ToString().Split('\n');
+        Assert.Single(lines, line => line.StartsWith("Player "));
+        Assert.Single(lines, line => line.StartsWith("OverlayCanvas "));
     }
 
     [Fact]
@@ -219,6 +233,12 @@ public class JobTests : GameTest
         Assert.False(game.yay.activeSelf);
         Assert.False(game.holder.activeSelf);
         Assert.Equal(1, over());
+        typeof(MakeTheCircleGoRound).GetField("_multiplyingCoefficient", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, 0.01f);
+        Change(50);
+        PlayCircleGame(game);
+        Assert.Equal(0f, Vector3.Distance(circle.position, new Vector3(30, 30)), 2);
+        Engine.Step();
+        Assert.Equal(0.375f, Vector3.Distance(circle.position, new Vector3(30, 30)), 2);
     }
 
     [Fact]
@@ -254,5 +274,7 @@ public class JobTests : GameTest
         Assert.Equal(80f, ranges.GetGreatestValue());
         Assert.Equal(5f, ranges.GetSmallestValueRange().Value);
         Assert.Equal(75f, ranges.RangeSortedList[2].MeanIntervalle());
+        ranges.RangeSortedList = new List<Range> { new Range { Lower = 50, Upper = 100 }, new Range { Lower = 0, Upper = 60 } };
+        Assert.Single(ranges.GetRanges(5));
     }
 }
