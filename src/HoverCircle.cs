@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class HoverCircle : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
-    public MakeTheCircleGoRound mkthcrclgrnd;
+    public MakeTheCircleGoRound CircleGame;
     // Start is called before the first frame update
     void Start()
     {
@@ -23,21 +23,21 @@ public class HoverCircle : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     /// <summary>
     /// Set on every Play so hover flags reach the running game.
     /// </summary>
-    internal void SetGameScript(MakeTheCircleGoRound mtcgr)
+    internal void SetGameScript(MakeTheCircleGoRound circleGame)
     {
-        mkthcrclgrnd = mtcgr;
+        CircleGame = circleGame;
     }
 
     
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        mkthcrclgrnd.CursorInCircle = true;
+        CircleGame.CursorInCircle = true;
         Debug.Log("enter");
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        mkthcrclgrnd.CursorInCircle = false;
+        CircleGame.CursorInCircle = false;
     }
 }

@@ -107,7 +107,7 @@ public static class Scenes
         circleGame.Curve.Points = new[] { new Vector3(30, 30), new Vector3(36, 30), new Vector3(36, 40), new Vector3(30, 40),
             new Vector3(24, 40), new Vector3(24, 30), new Vector3(30, 30) };
         circleGame.MainCircle = Place("HoverCircle", 30, 30).AddComponent<HoverCircle>();
-        circleGame.MainCircle.mkthcrclgrnd = circleGame;
+        circleGame.MainCircle.CircleGame = circleGame;
         Circle(circleGame.MainCircle, 1, true);
         circleGame.first = new GameObject("First");
         circleGame.second = new GameObject("Second");
