@@ -96,7 +96,7 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs even when CanMove is false, so GoingBackHone can drive moveVelocity.
+    /// Runs even when CanMove is false, so GoingBackHome can drive moveVelocity.
     /// </summary>
     private void FixedUpdate()
     {
@@ -145,14 +145,14 @@ public class PlayerController : MonoBehaviour
     public void OnPlayerLosingHisShit()
     {
         FaceAnim.SetTrigger("Panic");
-        StartCoroutine(GoingBackHone());
+        StartCoroutine(GoingBackHome());
     }
 
     /// <summary>
     /// Collider off so nothing blocks the route; control returns within 1 unit of Home, at 1.5
     /// times normal speed.
     /// </summary>
-    private IEnumerator GoingBackHone()
+    private IEnumerator GoingBackHome()
     {
         
         GetComponent<Collider2D>().enabled = false;
