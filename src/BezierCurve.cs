@@ -28,7 +28,7 @@ public class BezierCurve : MonoBehaviour
     /// The point the given distance along the curve, measured on samples; past the end it goes
     /// round again from the start.
     /// </summary>
-    public Vector3 GetPointAtDistanceTesting(float distance)
+    public Vector3 GetPointAtDistance(float distance)
     {
         int samples = SamplesPerSegment * ((Points.Length - 1) / 3);
         float[] lengths = new float[samples + 1];

@@ -91,9 +91,9 @@ public class MakeTheCircleGoRound : MiniGame
                 }
                 
                 // Two markers ride Delta and 2*Delta ahead of the circle to preview its path.
-                first.transform.position = this.Curve.GetPointAtDistanceTesting(progress + Delta);
-                second.transform.position = this.Curve.GetPointAtDistanceTesting(progress + 2 * Delta);
-                MainCircle.transform.position = this.Curve.GetPointAtDistanceTesting(progress);
+                first.transform.position = this.Curve.GetPointAtDistance(progress + Delta);
+                second.transform.position = this.Curve.GetPointAtDistance(progress + 2 * Delta);
+                MainCircle.transform.position = this.Curve.GetPointAtDistance(progress);
                 // Progress advances per fixed step and is not scaled by time.
                 progress += speed;
                 _totalTimeInGame += Time.deltaTime;

@@ -88,8 +88,8 @@ public class RuleTests : GameTest
     {
         var curve = new GameObject("Curve").AddComponent<BezierCurve>();
         curve.Points = new[] { new Vector3(0, 0), new Vector3(0.1f, 0), new Vector3(0.2f, 0), new Vector3(3, 0) };
-        Assert.Equal(1f, curve.GetPointAtDistanceTesting(1).x, 1);
-        Assert.Equal(1f, curve.GetPointAtDistanceTesting(4).x, 1);
-        Assert.Equal(2f, curve.GetPointAtDistanceTesting(-1).x, 1);
+        Assert.Equal(1f, curve.GetPointAtDistance(1).x, 1);
+        Assert.Equal(1f, curve.GetPointAtDistance(4).x, 1);
+        Assert.Equal(2f, curve.GetPointAtDistance(-1).x, 1);
     }
 }
