@@ -66,8 +66,7 @@ public class AudioManager : MonoBehaviour
   System.Collections.IEnumerator LerpMixerValue(UnityEngine.Audio.AudioMixer mixer, string valueName, float target)
   {
     _time = 0f;
-    float initialValue = 0f;
-    mixer.GetFloat(valueName, out initialValue);
+    mixer.GetFloat(valueName, out float initialValue);
     while (_time < LerpDuration)
     {
       _time += Time.deltaTime;

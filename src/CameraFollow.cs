@@ -29,8 +29,7 @@ public class CameraFollow : MonoBehaviour
     {
         if (PlayerController.Instance.IsOutside){
             // Smooth is roughly the seconds to catch up; velocity must persist between calls.
-            Vector2 newPosition = Vector2.SmoothDamp(transform.position, Player.position, ref velocity, Smooth);
-            transform.position = newPosition;
+            transform.position = Vector2.SmoothDamp(transform.position, Player.position, ref velocity, Smooth);
         }else{
             
             transform.position = HouseInterior.position;

@@ -110,22 +110,19 @@ public class NPCController : MonoBehaviour
     private void SetRandomDirection()
     {
         // Integer Random.Range excludes the max: 1 to 8, one per case.
-        int rnd = Random.Range(1, 9);
-        _direction = rnd;
+        _direction = Random.Range(1, 9);
     }
 
     private void SetRandomWalkTime()
     {
         // Whole seconds, 1 to 3.
-        int rnd = Random.Range(1, 4);
-        _walkCounter = rnd;
+        _walkCounter = Random.Range(1, 4);
     }
 
     private void SetRandomWaitTime()
     {
         // Whole seconds, 2 to 4.
-        int rnd = Random.Range(2, 5);
-        _waitCounter = rnd;
+        _waitCounter = Random.Range(2, 5);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)

@@ -45,8 +45,7 @@ public class OverlayCanvasController : MonoBehaviour
         float alpha = Black.color.a;
         for (float t = 0.0f; t < 1.0f; t += Time.deltaTime / fadeoutSpeed)
         {
-            Color newColor = new Color(Black.color.r, Black.color.g, Black.color.b, Mathf.Lerp(alpha, 1f, t));
-            Black.color = newColor;
+            Black.color = new Color(Black.color.r, Black.color.g, Black.color.b, Mathf.Lerp(alpha, 1f, t));
             yield return new WaitForFixedUpdate();
         }
 
@@ -59,12 +58,10 @@ public class OverlayCanvasController : MonoBehaviour
         alpha = Black.color.a;
         for (float t = 0.0f; t < 1.0f; t += Time.deltaTime / fadeinSpeed)
         {
-            Color newColor = new Color(Black.color.r, Black.color.g, Black.color.b, Mathf.Lerp(alpha, 0f, t));
-            Black.color = newColor;
+            Black.color = new Color(Black.color.r, Black.color.g, Black.color.b, Mathf.Lerp(alpha, 0f, t));
             yield return new WaitForFixedUpdate();
         }
 
-        alpha = Black.color.a;
         Black.gameObject.SetActive(false);
     }
 
@@ -82,12 +79,10 @@ public class OverlayCanvasController : MonoBehaviour
         float alpha = Black.color.a;
         for (float t = 0.0f; t < 1.0f; t += Time.deltaTime / fadeinSpeed)
         {
-            Color newColor = new Color(Black.color.r, Black.color.g, Black.color.b, Mathf.Lerp(alpha, 0f, t));
-            Black.color = newColor;
+            Black.color = new Color(Black.color.r, Black.color.g, Black.color.b, Mathf.Lerp(alpha, 0f, t));
             yield return new WaitForFixedUpdate();
         }
 
-        alpha = Black.color.a;
         Black.gameObject.SetActive(false);
     }
 

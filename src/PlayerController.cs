@@ -115,7 +115,7 @@ public class PlayerController : MonoBehaviour
 
         if (value == 0)
         {
-            _audioSource.clip = null; ;
+            _audioSource.clip = null;
         }
         else if (value < 33)
         {
