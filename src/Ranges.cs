@@ -101,32 +101,32 @@ public class Ranges
   /// </summary>
   public List<Range> GetRanges(float value)
   {
-    List<Range> Ranges = new List<Range>();
+    List<Range> ranges = new List<Range>();
     foreach (Range range in RangeSortedList )
     {
       if(range.Lower> value)
       {
-        return Ranges;
+        return ranges;
       }
       else 
         if(range.IsValueInside(value))
       {
-        Ranges.Add(range);
+        ranges.Add(range);
       }
     }
-    return Ranges;
+    return ranges;
   }
 
   public float GetMinValue(float value)
   {
-    List<Range> Ranges = GetRanges(value);
+    List<Range> ranges = GetRanges(value);
     float min = Mathf.Infinity;
-    if (Ranges.Count == 0)
+    if (ranges.Count == 0)
     {
       // With no range, the minimum is positive infinity while GetMaxValue returns 0.
       return min;
     }
-    foreach (Range range in Ranges)
+    foreach (Range range in ranges)
     {
       if (range.Value < min)
       {
@@ -137,13 +137,13 @@ public class Ranges
   }
   public float GetMaxValue(float value)
   {
-    List<Range> Ranges = GetRanges(value);
-    if (Ranges.Count == 0)
+    List<Range> ranges = GetRanges(value);
+    if (ranges.Count == 0)
     {
       return 0;
     }
     float max = Mathf.NegativeInfinity;
-    foreach (Range range in Ranges)
+    foreach (Range range in ranges)
     {
       if (range.Value > max)
       {
