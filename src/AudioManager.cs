@@ -32,7 +32,7 @@ public class AudioManager : MonoBehaviour
   {
     // Anxiety is read on a 0 to 100 scale; with the defaults, 50 gives 0.5 * 0.95 = 0.475.
     // MinDistortionValue only narrows the span and is not added as an offset.
-    distortionValueTarget = (value / 100f) * (MaxDistortionValue - MinDistortionValue);
+    distortionValueTarget = (value / MentalHealth.MaxValue) * (MaxDistortionValue - MinDistortionValue);
     if (value != 0)
     {
       // Restarts the clip only when switching to the anxiety loop, so repeated updates do not cut
@@ -45,7 +45,7 @@ public class AudioManager : MonoBehaviour
       }
 
       // Volume reaches full at half anxiety: 25 gives 0.5, and 50 and above give 1.
-      _audioSource.volume = Mathf.Clamp01((value / 100f) * 2);
+      _audioSource.volume = Mathf.Clamp01((value / MentalHealth.MaxValue) * 2);
     }
     else
     {

@@ -25,7 +25,7 @@ public class HomeSwitch : MonoBehaviour
             // Entering home sends -100 to reset the level; stepping out sends 1.
             if (!PlayerController.Instance.IsOutside)
             {
-                TotalRelax.Raise(-100f);
+                TotalRelax.Raise(-MentalHealth.MaxValue);
             }
             else
             {
