@@ -10,7 +10,7 @@ using Xunit;
 public class JobTests : GameTest
 {
     [Fact]
-    public void J01_PlayOnTheMenuLoadsMainScene()
+    public void PlayOnTheMenuLoadsMainScene()
     {
         Load("Menu");
         GameObject.Find("Play").GetComponent<Button>().onClick.Invoke();
@@ -30,7 +30,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J02_AxesMoveAndTurnThePlayer()
+    public void AxesMoveAndTurnThePlayer()
     {
         Walk(-1, 0, 0.2f);
         Assert.Equal(-0.9f, Player.transform.position.x, 2);
@@ -43,7 +43,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J03_CameraSitsInsideAndEasesAfterThePlayerOutside()
+    public void CameraSitsInsideAndEasesAfterThePlayerOutside()
     {
         var camera = Find<CameraFollow>().transform;
         Walk(1, 0, 0.3f);
@@ -57,7 +57,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J04_DoorsMoveThePlayerCutToBlackAndRelax()
+    public void DoorsMoveThePlayerCutToBlackAndRelax()
     {
         Walk(1, 0, 0.6f);
         Assert.True(Player.IsOutside);
@@ -74,7 +74,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J05_BlackFadeFadesOutHoldsAndFadesBack()
+    public void BlackFadeFadesOutHoldsAndFadesBack()
     {
         var overlay = OverlayCanvasController.Instance;
         overlay.StartCoroutine(overlay.BlackFade(0.5f, 1f, 0.5f));
@@ -87,7 +87,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J06_AnxietyStaysOnItsScaleAndPanicsOncePerArrivalAtOneHundred()
+    public void AnxietyStaysOnItsScaleAndPanicsOncePerArrivalAtOneHundred()
     {
         var face = Player.FaceAnim.Triggers;
         Change(-20);
@@ -104,7 +104,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J07_FearFaceAndHeartbeatFollowTheLevel()
+    public void FearFaceAndHeartbeatFollowTheLevel()
     {
         var body = Player.GetComponent<Animator>();
         var heart = Player.GetComponent<AudioSource>();
@@ -124,7 +124,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J08_PanicWalksThePlayerHome()
+    public void PanicWalksThePlayerHome()
     {
         Walk(1, 0, 0.6f);
         Walk(1, 1, 1f);
@@ -139,7 +139,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J09_MusicFollowsAnxiety()
+    public void MusicFollowsAnxiety()
     {
         var music = Find<AudioManager>().GetComponent<AudioSource>();
         Change(30);
@@ -156,7 +156,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_MusicIsLoweredWhileAMiniGameRuns()
+    public void MusicIsLoweredWhileAMiniGameRuns()
     {
         Find<MiniGameSelector>().MiniGameLaunched.Raise();
         Engine.Run(1.1f);
@@ -167,7 +167,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_StimulusInRangeAddsAnxietyOnEachNewLoop()
+    public void StimulusInRangeAddsAnxietyOnEachNewLoop()
     {
         var stimulus = Find<AudioStimuli>().GetComponent<AudioSource>();
         Assert.Equal(9f, stimulus.maxDistance);
@@ -185,7 +185,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_SelectorLaunchesOnlyOutsideAndPicksAgainAfterAGame()
+    public void SelectorLaunchesOnlyOutsideAndPicksAgainAfterAGame()
     {
         var launched = Counter(Find<MiniGameSelector>().MiniGameLaunched);
         Engine.Run(60);
@@ -199,7 +199,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_BreathingGameOnPEndsAfterThreeBreaths()
+    public void BreathingGameOnPEndsAfterThreeBreaths()
     {
         var game = Find<BreathingGameHolder>()._game.gameObject;
         var over = Counter(Find<BreathingGameHolder>().MiniGameOverEvent);
@@ -215,7 +215,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_HoveringTheCircleCalmsItThenTheBannerShowsAndHides()
+    public void HoveringTheCircleCalmsItThenTheBannerShowsAndHides()
     {
         var game = Find<MakeTheCircleGoRound>();
         var over = PlayCircleGame(game);
@@ -242,7 +242,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_NpcWandersAndFreezesWhileTouchingThePlayer()
+    public void NpcWandersAndFreezesWhileTouchingThePlayer()
     {
         var npc = Find<NPCController>();
         var start = npc.transform.position;
@@ -260,7 +260,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_ProbabilityZones()
+    public void ProbabilityZones()
     {
         var ranges = new Ranges { RangeSortedList = new List<Range>() };
         ranges.Add(new Range { Lower = 50, Upper = 100, Value = 80 });
